@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace TALVADOR {
+    [CreateAssetMenu(menuName = "Variable/IntVariable")]
+    public class IntVariable : ScriptableObject
+    {
+        public int Value;
+    }
+}
