@@ -5,7 +5,9 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Rendering.PostProcessing;
 using UnityEngine.SceneManagement;
+using UnityEngine.U2D;
 
 public static class Example
 {
@@ -25,6 +27,14 @@ public static class Example
     public static void Main(string[] args)
     {
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        if (args.Contains("--edit"))
+        {
+            Scenes.Boot("Level1", editMode: true);
+            PlayerLoop.Frame();
+            var background = Scenes.objects["background"].transform;
+            Console.WriteLine($"edit mode: background scale {background.localScale}, local position {background.localPosition}; manager at {Scenes.objects["level"].transform.position}");
+            return;
+        }
         Scenes.Boot("Cinematics");
         Print();
         for (string line; !Application.quitRequested && (line = Console.ReadLine()) != null && line.Trim() != "quit";)
@@ -81,6 +91,13 @@ public static class Example
         {
             var parameters = string.Join(" ", p.GetComponent<Animator>().parameters.Select(kv => $"{kv.Key}={kv.Value:0.##}"));
             Console.WriteLine($"  player at {p.transform.position}, velocity {p.GetComponent<Rigidbody2D>().velocity}, facing {(p.transform.localScale.x > 0 ? "right" : "left")}, {parameters}");
+        }
+        if (o.TryGetValue("level", out var level))
+        {
+            string Shape(string name) => o[name].GetComponent<SpriteShapeController>().spriteShape?.name;
+            var rendered = o["volume"].GetComponent<PostProcessVolume>().context.command.drawnProperties;
+            Console.WriteLine($"  tower {(level.GetComponent<TowerLevelManager>().isOutside ? "outside" : "inside")}: _isInside {rendered?.GetInt("_isInside")}, wall {o["wall"].GetComponent<SpriteRenderer>().sprite?.name}, "
+                + $"hole {Shape("hole")}, platform {Shape("platform")} with its collider {(o["platform"].GetComponent<PolygonCollider2D>().enabled ? "on" : "off")}");
         }
         var animators = UnityEngine.Object.FindObjectsOfType<Animator>().Where(a => a.gameObject != p && a.parameters.Count > 0);
         var shown = o.Values.Where(g => g && g.activeSelf && (g.name.EndsWith("tooltip") || g.name == "hint"));

@@ -6,7 +6,9 @@ using TALVADOR;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Experimental.U2D;
+using UnityEngine.Rendering.PostProcessing;
 using UnityEngine.SceneManagement;
+using UnityEngine.U2D;
 
 public static class Scenes
 {
@@ -38,6 +40,7 @@ public static class Scenes
         Register("Cinematics", Cinematics);
         Register("RoadToLevel1", RoadToLevel1);
         Register("GameOver", GameOver);
+        Register("Level1", Level1);
         PlayerLoop.Load(firstScene);
     }
 
@@ -67,19 +70,17 @@ public static class Scenes
         return objects[name] = go;
     }
 
-    static T Add<T>(GameObject go, Action<T> set = null) where T : Component, new()
-    {
-        var component = go.AddComponent<T>();
-        set?.Invoke(component);
-        return component;
-    }
+    static T Add<T>(GameObject go) where T : Component, new() => go.AddComponent<T>();
 
-    static void Listen(GameObject go, GameEvent gameEvent, UnityAction response) => Add<GameEventListener>(go, l =>
+    static T Blank<T>(string name) where T : UnityEngine.Object, new() => new T { name = name };
+
+    static void Listen(GameObject go, GameEvent gameEvent, UnityAction response)
     {
-        l.Event = gameEvent;
-        l.Response = new UnityEvent();
-        l.Response.AddListener(response);
-    });
+        var listener = Add<GameEventListener>(go);
+        listener.Event = gameEvent;
+        listener.Response = new UnityEvent();
+        listener.Response.AddListener(response);
+    }
 
     /// <summary>The fade that every scene has.</summary>
     static void Fade()
@@ -110,39 +111,31 @@ public static class Scenes
         hammer.tag = "Hammer";
         Add<Collider2D>(hammer);
         Add<Hammer>(hammer);
-        Add<PlayerController>(player, c =>
-        {
-            c.hammerHitEvent = HammerHit;
-            c.animator = Add<Animator>(player);
-            c.walkSpeed = walkSpeed;
-            c.jumpStrength = jumpStrength;
-            c.walkDamping = walkDamping;
-            c.playerGroundCheck = Add<PlayerGroundCheck>(groundCheck);
-        });
-        Add<PlayerMovement>(player, m =>
-        {
-            m.actionEvent = Action;
-            m.isInputBlocked = isInputBlocked;
-        });
+        var controller = Add<PlayerController>(player);
+        controller.hammerHitEvent = HammerHit;
+        controller.animator = Add<Animator>(player);
+        controller.walkSpeed = walkSpeed;
+        controller.jumpStrength = jumpStrength;
+        controller.walkDamping = walkDamping;
+        controller.playerGroundCheck = Add<PlayerGroundCheck>(groundCheck);
+        var movement = Add<PlayerMovement>(player);
+        movement.actionEvent = Action;
+        movement.isInputBlocked = isInputBlocked;
         groundCheck.SendMessage("OnTriggerEnter2D", ground.GetComponent<Collider2D>());
     }
 
     static void Cinematics()
     {
         Fade();
-        Add<LevelManager>(Obj("levelmanager"), m =>
-        {
-            m.isInputBlocked = isInputBlocked;
-            m.fadeInEvent = FadeIn;
-            m.fadeInDuration = fadeInDuration;
-        });
+        var levelManager = Add<LevelManager>(Obj("levelmanager"));
+        levelManager.isInputBlocked = isInputBlocked;
+        levelManager.fadeInEvent = FadeIn;
+        levelManager.fadeInDuration = fadeInDuration;
         var intro = Obj("intro");
         Add<Animator>(intro);
-        Add<AnimatorState>(intro, s =>
-        {
-            s.behaviour = ScriptableObject.CreateInstance<IntroCinematicBehaviour>();
-            s.seconds = 4;
-        });
+        var introState = Add<AnimatorState>(intro);
+        introState.behaviour = ScriptableObject.CreateInstance<IntroCinematicBehaviour>();
+        introState.seconds = 4;
         Add<PlayerTeleport>(Obj("skip"));
     }
 
@@ -158,6 +151,53 @@ public static class Scenes
         var exit = Add<ExitGame>(Obj("exit"));
         buttons["Quit"] = new UnityEvent();
         buttons["Quit"].AddListener(exit.Exit);
+    }
+
+    /// <summary>The tower: a door between its outside and inside, and the parts that the view switches.</summary>
+    static void Level1()
+    {
+        Fade();
+        Player(0);
+        var level = Obj("level", 1, 1);
+        var profile = ScriptableObject.CreateInstance<PostProcessProfile>();
+        profile.settings.Add(ScriptableObject.CreateInstance<TowerEffect>());
+        var tower = Add<TowerLevelManager>(level);
+        tower.levelBg = Obj("background", 3, 2, level);
+        tower.levelWidth = levelWidth;
+        tower.insideGroups.Add(Obj("inside group"));
+        tower.outsideGroups.Add(Obj("outside group"));
+        tower.postProcessVolume = Add<PostProcessVolume>(Obj("volume"));
+        tower.postProcessVolume.profile = profile;
+        Listen(level, Door, tower.GoThroughDoor);
+
+        var door = Obj("door", 3);
+        var doorway = Add<DoorComponent>(door);
+        doorway.Event = Door;
+        doorway.tooltip = Obj("door tooltip", 3, 1, door);
+        doorway.animator = Add<Animator>(door);
+        doorway.isInputBlocked = isInputBlocked;
+        doorway.fadeInEvent = FadeIn;
+        doorway.fadeInDuration = fadeInDuration;
+        doorway.fadeOutEvent = FadeOut;
+        doorway.fadeOutDuration = fadeOutDuration;
+        Listen(door, Action, doorway.Action);
+
+        var wall = Obj("wall");
+        Add<SpriteRenderer>(wall);
+        var wallSprites = Add<InsideOutsideSprite>(wall);
+        wallSprites.inside = Blank<Sprite>("inside wall");
+        wallSprites.outside = Blank<Sprite>("outside wall");
+        var hole = Add<ToggleableHole>(Obj("hole", -2));
+        hole.insideShape = Blank<SpriteShape>("inside hole");
+        hole.outsideShape = Blank<SpriteShape>("outside hole");
+        hole.shapeController = Add<SpriteShapeController>(hole.gameObject);
+        var platform = Add<ToggleablePlatform>(Obj("platform", -4, 2));
+        platform.insideShape = Blank<SpriteShape>("inside platform");
+        platform.outsideShape = Blank<SpriteShape>("outside platform");
+        platform.farShape = Blank<SpriteShape>("far platform");
+        platform.shapeController = Add<SpriteShapeController>(platform.gameObject);
+        platform.polygonCollider = Add<PolygonCollider2D>(platform.gameObject);
+        platform.tooltip = Obj("platform tooltip", -4, 3, platform.gameObject, false);
     }
 }
 

@@ -20,15 +20,9 @@ namespace UnityEngine
 
     public class Sprite : Object { }
 
-    public class SpriteRenderer : Behaviour
-    {
-        public Sprite sprite;
-    }
+    public class SpriteRenderer : Behaviour { public Sprite sprite; }
 
-    public class SpriteMask : Behaviour
-    {
-        public float alphaCutoff;
-    }
+    public class SpriteMask : Behaviour { public float alphaCutoff; }
 
     public class Camera : Behaviour
     {
@@ -72,20 +66,11 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Class)]
-    public sealed class CreateAssetMenuAttribute : Attribute
-    {
-        public string menuName;
-    }
+    public sealed class CreateAssetMenuAttribute : Attribute { public string menuName; }
 
-    public sealed class TooltipAttribute : Attribute
-    {
-        public TooltipAttribute(string tooltip) { }
-    }
+    public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
 
-    public sealed class RangeAttribute : Attribute
-    {
-        public RangeAttribute(float min, float max) { }
-    }
+    public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 
     public sealed class HideInInspectorAttribute : Attribute { }
 
@@ -110,10 +95,7 @@ namespace UnityEngine.Events
 namespace UnityEngine.Rendering
 {
     /// <summary>Records the properties of the last full-screen draw, for the host to read.</summary>
-    public class CommandBuffer
-    {
-        public MaterialPropertyBlock drawnProperties;
-    }
+    public class CommandBuffer { public MaterialPropertyBlock drawnProperties; }
 
     public struct RenderTargetIdentifier { }
 }
@@ -122,10 +104,7 @@ namespace UnityEngine.U2D
 {
     public class SpriteShape : ScriptableObject { }
 
-    public class SpriteShapeController : Behaviour
-    {
-        public SpriteShape spriteShape;
-    }
+    public class SpriteShapeController : Behaviour { public SpriteShape spriteShape; }
 }
 
 namespace UnityEngine.Experimental.U2D
