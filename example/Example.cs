@@ -42,6 +42,7 @@ public static class Example
             if (Execute(line)) Print();
             else Console.WriteLine(Usage);
         }
+        if (Application.quitRequested) Console.WriteLine("quit");
     }
 
     /// <summary>Carries out one command; false, changing nothing, for a line that is not one.</summary>
@@ -90,7 +91,7 @@ public static class Example
         if (o.TryGetValue("player", out var p))
         {
             var parameters = string.Join(" ", p.GetComponent<Animator>().parameters.Select(kv => $"{kv.Key}={kv.Value:0.##}"));
-            Console.WriteLine($"  player at {p.transform.position}, velocity {p.GetComponent<Rigidbody2D>().velocity}, facing {(p.transform.localScale.x > 0 ? "right" : "left")}, {parameters}");
+            Console.WriteLine($"  player at {p.transform.position}, velocity {p.GetComponent<Rigidbody2D>().velocity}, facing {(p.transform.localScale.x > 0 ? "right" : "left")}, animator [{parameters}]");
         }
         if (o.TryGetValue("level", out var level))
         {
@@ -99,6 +100,10 @@ public static class Example
             Console.WriteLine($"  tower {(level.GetComponent<TowerLevelManager>().isOutside ? "outside" : "inside")}: _isInside {rendered?.GetInt("_isInside")}, wall {o["wall"].GetComponent<SpriteRenderer>().sprite?.name}, "
                 + $"hole {Shape("hole")}, platform {Shape("platform")} with its collider {(o["platform"].GetComponent<PolygonCollider2D>().enabled ? "on" : "off")}");
         }
+        if (o.TryGetValue("shape", out var shape))
+            Console.WriteLine($"  shape at {shape.transform.position}, turned {2 * Math.Atan2(shape.transform.rotation.z, shape.transform.rotation.w) * 180 / Math.PI:0}°");
+        var clouds = UnityEngine.Object.FindObjectsOfType<Cloud>();
+        if (clouds.Any()) Console.WriteLine($"  {clouds.Length} clouds, the first at {string.Join(" ", clouds.Take(3).Select(c => c.transform.position))}");
         var animators = UnityEngine.Object.FindObjectsOfType<Animator>().Where(a => a.gameObject != p && a.parameters.Count > 0);
         var shown = o.Values.Where(g => g && g.activeSelf && (g.name.EndsWith("tooltip") || g.name == "hint"));
         if (animators.Any()) Console.WriteLine($"  set: {string.Join(", ", animators.Select(a => $"{a.gameObject.name} {string.Join(" ", a.parameters.Keys)}"))}");

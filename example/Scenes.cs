@@ -15,7 +15,8 @@ public static class Scenes
     public static BooleanVariable isInputBlocked;
     public static FloatVariable walkSpeed, jumpStrength, walkDamping, fadeInDuration, fadeOutDuration;
     public static IntVariable levelWidth;
-    public static GameEvent Action, HammerHit, FadeIn, FadeOut, Door;
+    static GameObject cloudPrefab;
+    public static GameEvent Action, HammerHit, FadeIn, FadeOut, Door, HintShown, HintHidden;
     /// <summary>The active scene's objects by name, and its buttons.</summary>
     public static readonly Dictionary<string, GameObject> objects = new Dictionary<string, GameObject>();
     public static readonly Dictionary<string, UnityEvent> buttons = new Dictionary<string, UnityEvent>();
@@ -37,6 +38,11 @@ public static class Scenes
         FadeIn = Asset<GameEvent>();
         FadeOut = Asset<GameEvent>();
         Door = Asset<GameEvent>();
+        HintShown = Asset<GameEvent>();
+        HintHidden = Asset<GameEvent>();
+        cloudPrefab = new GameObject("cloud");
+        Add<SpriteRenderer>(cloudPrefab);
+        Add<Cloud>(cloudPrefab);
         Register("Cinematics", Cinematics);
         Register("RoadToLevel1", RoadToLevel1);
         Register("GameOver", GameOver);
@@ -139,10 +145,28 @@ public static class Scenes
         Add<PlayerTeleport>(Obj("skip"));
     }
 
+    /// <summary>The road, under drifting clouds, to the catapult that throws the player to "Level1".</summary>
     static void RoadToLevel1()
     {
         Fade();
         Player(0);
+        var camera = Add<Camera>(Obj("camera"));
+        camera.aspect = 2;
+        var clouds = Add<CloudSpawner>(Obj("clouds"));
+        clouds.camera = camera;
+        clouds.cloudPrefab = cloudPrefab;
+        clouds.cloudSprites = new List<Sprite> { Blank<Sprite>("cloud 1"), Blank<Sprite>("cloud 2") };
+        (clouds.minCloudSpeed, clouds.maxCloudSpeed) = (0.5f, 1.5f);
+        (clouds.minCloudScale, clouds.maxCloudScale) = (0.5f, 1.5f);
+        (clouds.minCloudCreationDelay, clouds.maxCloudCreationDelay) = (2, 5);
+
+        var catapult = Add<Catapult>(Obj("catapult", 6));
+        catapult.targetSceneName = "Level1";
+        catapult.animator = Add<Animator>(catapult.gameObject);
+        catapult.containedParent = Obj("seat", 6, 1, catapult.gameObject).transform;
+        catapult.tooltip = Obj("catapult tooltip", 6, 2, catapult.gameObject);
+        catapult.fadeOutEvent = FadeIn;
+        Listen(catapult.gameObject, Action, catapult.Throw);
     }
 
     static void GameOver()
@@ -198,6 +222,35 @@ public static class Scenes
         platform.shapeController = Add<SpriteShapeController>(platform.gameObject);
         platform.polygonCollider = Add<PolygonCollider2D>(platform.gameObject);
         platform.tooltip = Obj("platform tooltip", -4, 3, platform.gameObject, false);
+        Listen(platform.gameObject, HammerHit, platform.OnHammerHit);
+
+        var shape = Add<HittableShape>(Obj("shape", -9));
+        Add<Collider2D>(shape.gameObject);
+        Add<MirroredElement>(shape.gameObject);
+        shape.tooltip = Obj("shape tooltip", -9, 1, shape.gameObject, false);
+        shape.otherPosition = Add<HittableShapeOtherPosition>(Obj("shapepose", -11, 2));
+        shape.otherPosition.transform.rotation = Quaternion.AngleAxis(90, new Vector3(0, 0, 1));
+        Add<SpriteRenderer>(shape.otherPosition.gameObject);
+        Listen(shape.gameObject, HammerHit, shape.OnHammerHit);
+
+        var end = Obj("end", 8);
+        Add<Animator>(end);
+        var ending = Add<EndGameAnimation>(end);
+        ending.tooltip = Obj("end tooltip", 8, 1, end, false);
+        var endState = Add<AnimatorState>(end);
+        endState.behaviour = ScriptableObject.CreateInstance<EndGameBehaviour>();
+        endState.trigger = "EndGame";
+        endState.seconds = 3;
+        Listen(end, Action, ending.OnAction);
+
+        var hintZone = Obj("hintzone", -7);
+        var hintTrigger = Add<GameEvent2DTrigger>(hintZone);
+        hintTrigger.triggeredTag = "Player";
+        hintTrigger.OnTriggerEnter2DGameEvent = HintShown;
+        hintTrigger.OnTriggerExit2DGameEvent = HintHidden;
+        var hint = Obj("hint", -7, 2, null, false);
+        Listen(hintZone, HintShown, () => hint.SetActive(true));
+        Listen(hintZone, HintHidden, () => hint.SetActive(false));
     }
 }
 

@@ -15,7 +15,7 @@ public class Object
     public HideFlags hideFlags;
     internal bool destroyed;
 
-    static bool Dead(Object o) => o is null || o.destroyed;
+    static bool Dead(Object o) => o is null || o.destroyed || o is Component c && c.gameObject.destroyed;
     public static bool operator ==(Object a, Object b) => Dead(a) ? Dead(b) : ReferenceEquals(a, b);
     public static bool operator !=(Object a, Object b) => !(a == b);
     public static implicit operator bool(Object o) => !Dead(o);

@@ -51,12 +51,13 @@ public static class PlayerLoop
         }
     }
 
+    /// <summary>Sends the message to the running behaviours, after Start where it has not run yet.</summary>
     static void Broadcast(string message)
     {
-        foreach (var b in Behaviours())
+        foreach (var b in Behaviours().Where(b => b.live))
         {
-            if (b.live && !b.started) Send(b, "Start", b.started = true);
-            if (b.live) Send(b, message);
+            if (!b.started) Send(b, "Start", b.started = true);
+            if (message != null && b.live) Send(b, message);
         }
     }
 
@@ -116,7 +117,10 @@ public static class PlayerLoop
         SceneManager.pending = null;
     }
 
-    /// <summary>Replaces the active scene by the registered one at once: its builder sets every field, then Awake and OnEnable run, then what was sent while it loaded.</summary>
+    /// <summary>
+    /// Replaces the active scene by the registered one at once: its builder sets every field, then Awake
+    /// and OnEnable run, then Start, then what was sent while it loaded, as physics comes after Start.
+    /// </summary>
     public static void Load(string sceneName)
     {
         Unload();
@@ -124,6 +128,7 @@ public static class PlayerLoop
         SceneManager.scenesInBuild[sceneName]();
         (SceneManager.active, SceneManager.loading) = (SceneManager.loading, null);
         Refresh();
+        Broadcast(null);
         var sent = afterLoad.ToList();
         afterLoad.Clear();
         sent.ForEach(send => send());
