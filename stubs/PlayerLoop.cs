@@ -17,9 +17,16 @@ public static class PlayerLoop
     internal static double now;
     internal static readonly List<Object> destroyQueue = new List<Object>();
     internal static readonly List<Action> afterLoad = new List<Action>();
-    static readonly List<(MonoBehaviour owner, IEnumerator body, int[] frame)> routines = new();
+    static readonly List<Routine> routines = new();
     static readonly Dictionary<(Type, string), MethodInfo> methods = new();
     static int frame;
+
+    class Routine
+    {
+        public MonoBehaviour owner;
+        public IEnumerator body;
+        public int frame;
+    }
 
     /// <summary>Calls the method of that name, public or private, if the object's class has one.</summary>
     internal static void Send(object target, string message, object argument = null)
@@ -45,7 +52,11 @@ public static class PlayerLoop
         if (SceneManager.loading != null) return;
         foreach (var b in Behaviours().Where(b => Application.isPlaying || b.GetType().IsDefined(typeof(ExecuteInEditMode), true)))
         {
-            if (!b.awake && b.gameObject.activeInHierarchy) Send(b, "Awake", b.awake = true);
+            if (!b.awake && b.gameObject.activeInHierarchy)
+            {
+                b.awake = true;
+                Send(b, "Awake");
+            }
             bool live = b.enabled && b.gameObject.activeInHierarchy;
             if (live != b.live) Send(b, (b.live = live) ? "OnEnable" : "OnDisable");
         }
@@ -56,14 +67,18 @@ public static class PlayerLoop
     {
         foreach (var b in Behaviours().Where(b => b.live))
         {
-            if (!b.started) Send(b, "Start", b.started = true);
+            if (!b.started)
+            {
+                b.started = true;
+                Send(b, "Start");
+            }
             if (message != null && b.live) Send(b, message);
         }
     }
 
     internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body)
     {
-        if (body.MoveNext()) routines.Add((owner, body, new[] { frame }));
+        if (body.MoveNext()) routines.Add(new Routine { owner = owner, body = body, frame = frame });
     }
 
     /// <summary>Steps the coroutines that wait for this point of the frame; one stops with its object.</summary>
@@ -73,8 +88,8 @@ public static class PlayerLoop
         foreach (var r in routines.ToList())
         {
             bool ready = r.body.Current is WaitForEndOfFrame ? endOfFrame
-                : !endOfFrame && r.frame[0] < frame && (!(r.body.Current is YieldInstruction timed) || timed.Done);
-            r.frame[0] = frame;
+                : !endOfFrame && r.frame < frame && (!(r.body.Current is YieldInstruction timed) || timed.Done);
+            r.frame = frame;
             if (ready && !r.body.MoveNext()) routines.Remove(r);
         }
     }

@@ -37,6 +37,9 @@ public class StartTests
         Scenes.isInputBlocked.SetValue(true);
         Do("enter ground groundcheck", "hold right", "press jump", "wait 0.1");
         Assert.Equal((0f, 0f), (body.velocity.x, body.velocity.y));
+        Scenes.isInputBlocked.SetValue(false);
+        Do("release right", "wait 0.02");
+        Assert.Equal(0, body.velocity.y);
     }
 
     [Fact]
