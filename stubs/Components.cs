@@ -58,11 +58,11 @@ namespace UnityEngine
 
     public class Shader : Object
     {
-        /// <summary>The shaders of a build are the .shader files beside the program, each named in its first line.</summary>
-        public static Shader Find(string name) =>
-            Directory.EnumerateFiles(AppContext.BaseDirectory, "*.shader", SearchOption.AllDirectories)
-                .Any(file => File.ReadLines(file).FirstOrDefault()?.Contains($"\"{name}\"") == true)
-                ? new Shader { name = name } : null;
+        /// <summary>The shaders of a build are the .shader files beside the program, each named in its first line; read once, as a build's shaders stay as they are.</summary>
+        static readonly string[] firstLines = Directory.EnumerateFiles(AppContext.BaseDirectory, "*.shader", SearchOption.AllDirectories)
+            .Select(file => File.ReadLines(file).FirstOrDefault() ?? "").ToArray();
+
+        public static Shader Find(string name) => firstLines.Any(line => line.Contains($"\"{name}\"")) ? new Shader { name = name } : null;
     }
 
     [AttributeUsage(AttributeTargets.Class)]
