@@ -3,8 +3,8 @@ using UnityEngine.Events;
 using TALVADOR;
 
 /// <summary>
-/// Raises the enter or exit GameEvent only for colliders tagged triggeredTag; either event may be
-/// left unset.
+/// Raises the enter or exit GameEvent, and invokes the enter UnityEvent, only for colliders tagged
+/// triggeredTag; any of them may be left unset.
 /// </summary>
 public class GameEvent2DTrigger : MonoBehaviour
 {
@@ -16,6 +16,9 @@ public class GameEvent2DTrigger : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D other) {
         if (other.CompareTag(triggeredTag) && OnTriggerEnter2DGameEvent != null) {
             OnTriggerEnter2DGameEvent.Raise();
+        }
+        if (other.CompareTag(triggeredTag) && OnTriggerEnter2DUnityEvent != null) {
+            OnTriggerEnter2DUnityEvent.Invoke();
         }
     }
 
