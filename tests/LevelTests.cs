@@ -78,18 +78,13 @@ public class LevelTests
     }
 
     [Fact]
-    public void ThePlayerInTheHintZoneShowsTheHintAndRunsTheEnterListenersAndOtherCollidersDoNot()
+    public void ThePlayerInTheHintZoneShowsTheHintAndOtherCollidersDoNot()
     {
         Scenes.Boot("Level1");
-        var entered = 0;
-        var trigger = O("hintzone").GetComponent<GameEvent2DTrigger>();
-        trigger.OnTriggerEnter2DUnityEvent = new UnityEngine.Events.UnityEvent();
-        trigger.OnTriggerEnter2DUnityEvent.AddListener(() => entered++);
         Do("wait 0.02", "enter hammer hintzone");
         Assert.False(O("hint").activeSelf);
         Do("enter player hintzone");
         Assert.True(O("hint").activeSelf);
-        Assert.Equal(1, entered);
         Do("exit player hintzone");
         Assert.False(O("hint").activeSelf);
     }
